@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Follows the player with a smoothed lag only while the game state is Play.
+/// Follows the player with a smoothed lag only while the game state is Running.
 /// </summary>
 public class Camera_Script : MonoBehaviour {
 	GameObject Player;
@@ -33,7 +33,7 @@ public class Camera_Script : MonoBehaviour {
 		}else{
 			offset = new Vector3(0, 1.4f, -1.8f);	
 		}
-		if(MainScriptRef.gamestate.Equals(GameState.Play))
+		if(MainScriptRef.gamestate.Equals(GameState.Running))
 		{
         Vector3 TempPosition = Vector3.Lerp(transform.position, Player.transform.position + offset, Time.deltaTime * speed);
 

@@ -75,8 +75,8 @@ public class CoinsScore : MonoBehaviour
 
     void OnTriggerEnter(Collider Col)
     {
-        // Triggers outside Play are ignored, so coins are neither armed nor collected in menus.
-        if ((int)mainscript.gamestate == (int)GameState.Play)
+        // Triggers outside Running are ignored, so coins are neither armed nor collected in menus.
+        if ((int)mainscript.gamestate == (int)GameState.Running)
         {
             if (Col.CompareTag("PlayerRange"))
             {

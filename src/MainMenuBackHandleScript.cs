@@ -27,13 +27,14 @@ public class MainMenuBackHandleScript : MonoBehaviour {
 	
 	void Awake(){
 		audioSources=FindObjectsOfType(typeof(AudioSource)) as AudioSource[];
+		ThousandButton_bg = GetThousandButton.transform.FindChild("Background").gameObject.GetComponent<UISlicedSprite>();
+		FbBlueColor = GetThousandButton.transform.FindChild("FbBlueColor").gameObject.GetComponent<UISprite>();
 	}
 	
 	void OnEnable() {
 		if(PlayerPrefs.GetInt("GetThousandCoins")==1)
 		{
-			// ThousandButton_bg and FbBlueColor are never set in this class, so these lines need
-			// them assigned elsewhere.
+			// Awake finds ThousandButton_bg and FbBlueColor under GetThousandButton.
 			ThousandButton_bg.spriteName = "thousand_deactive_btn";
 			FbBlueColor.spriteName = "fb_gray_icon";
 		}

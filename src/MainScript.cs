@@ -22,7 +22,7 @@ public class MainScript : MonoBehaviour
     {
         yield return new WaitForSeconds(wait);
         this.Player_BehaviourRef.NextPowerGenTime = 20f;
-        if (this.playerState == PlayerState.Coin)
+        if (this.playerState == PlayerState.Magnet)
         {
             this.attractCoins = false;
             this.playerState = PlayerState.None;

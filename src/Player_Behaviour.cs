@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// Player car controller: drives forward every frame while the game state is Start, steers by tilt
+/// Player car controller: drives forward every frame while the game state is Running, steers by tilt
 /// or arrow keys, handles nitro and shooting input, pickups, crashes and the tutorial steps.
 /// </summary>
 public class Player_Behaviour : MonoBehaviour {
@@ -133,13 +133,13 @@ public class Player_Behaviour : MonoBehaviour {
 				AudioSourceRef.mute=true;
 			}
 		}
-		if(mainScript.gamestate==GameState.Start)
+		if(mainScript.gamestate==GameState.Running)
 		{
 			SetSpeed();
 			
 			if(IsGameStart==true)
 			{
-				// Only the first Start-state frame launches the speed ramp; IsGameStart then
+				// Only the first Running-state frame launches the speed ramp; IsGameStart then
 				// blocks a second chain of coroutines.
 				StartCoroutine(IncreaseSpeedAfterTime(Random.Range(60,80)));
 				

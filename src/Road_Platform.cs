@@ -88,6 +88,10 @@ public class Road_Platform : MonoBehaviour {
 			GetCars();
 			
 		}
+		if(road.transform.FindChild("BarricadeSpawnPoint"))
+		{
+			GetBarricadeCollider(road);
+		}
 		
 		PlatformNo++;
 		// Every 10 segments the road style switches to a random one of the first three prefabs.
@@ -123,9 +127,8 @@ public class Road_Platform : MonoBehaviour {
 	{
 		yield return new WaitForSeconds(Delay);
 		
-		// Uses the static field i, not a loop index; its initial value 12 lies outside the
-		// three-entry lane array.
-		GameObject BulletPowerUp=(GameObject)Instantiate(BulletPower,new Vector3(lane[i],0,PlatformNo*PlatformLength),Quaternion.identity);
+		// A random one of the three lanes.
+		GameObject BulletPowerUp=(GameObject)Instantiate(BulletPower,new Vector3(lane[Random.Range(0,3)],0,PlatformNo*PlatformLength),Quaternion.identity);
 		
 		// 40% chance the next bullet pickup waits 180-240 s, otherwise 120-180 s.
 		if(Random.value>0.6f)

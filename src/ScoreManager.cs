@@ -27,13 +27,14 @@ public class ScoreManager : MonoBehaviour {
 	}
 
 	void Update () {
-		if(MainScriptRef.gamestate==GameState.Start)
+		if(MainScriptRef.gamestate==GameState.Running)
 		{
 			// Score grows 40 points per second of play.
 			score+=Time.deltaTime*40f;
 			int Score=(int)score;
 			ScoreLabel.text=Score.ToString();
 			CoinLabel.text=CoinsScores.ToString();
+			ManagerObstacle();
 		}	
 	}
 	
