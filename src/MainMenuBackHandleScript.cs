@@ -69,7 +69,7 @@ public class MainMenuBackHandleScript : MonoBehaviour {
 	{
 		// Back key ends the analytics timed event and session before quitting.
 		if(Input.GetKeyDown(KeyCode.Escape)){
-			clickManager.mNerdFlurry.EndTimedEvent ("Drift City Eventt");
+			clickManager.mNerdFlurry.EndTimedEvent ("Drift City Event");
     			clickManager.mNerdFlurry.EndSession();
     			Application.Quit();
 		}

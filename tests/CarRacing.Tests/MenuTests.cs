@@ -30,6 +30,7 @@ namespace CarRacing.Tests
 			Assert.True(Get<AudioSource>("AudioManager").mute);
 
 			Do("key escape");
+			Assert.True(Printed("NerdFlurry.EndTimedEvent Drift City Event"));
 			Assert.True(Printed("NerdFlurry.EndSession"));
 			Assert.True(Host.QuitRequested);
 		}
