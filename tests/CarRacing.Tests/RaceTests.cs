@@ -51,6 +51,7 @@ namespace CarRacing.Tests
 			Host.Run(70);
 			Assert.InRange(Pace(), 15.5f, 16.5f);
 			Assert.InRange(cam.position.y, 0.95f, 1.05f);
+			Assert.InRange(Player.position.z - cam.position.z, 2.7f, 2.87f);
 		}
 
 		[Fact]
