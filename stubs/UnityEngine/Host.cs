@@ -123,6 +123,9 @@ namespace UnityEngine
 			foreach (var b in Live()) if (!b.started) { b.started = true; Call(b, "Start"); }
 		}
 
+		/// <summary>Time has reached the moment, give or take the rounding of summed 1/30 s steps.</summary>
+		static bool Due(float at) { return Time.time + 1e-4f >= at; }
+
 		static void Frame()
 		{
 			frameCount++;
@@ -134,7 +137,7 @@ namespace UnityEngine
 			Physics.Simulate();
 			foreach (var b in Live()) if (b.started) Call(b, "Update");
 			foreach (var p in invokes.ToList())
-				if (invokes.Contains(p) && !p.owner.destroyed && Time.time + 1e-4f >= p.at && frameCount > p.frame)
+				if (invokes.Contains(p) && !p.owner.destroyed && Due(p.at) && frameCount > p.frame)
 				{
 					invokes.Remove(p);
 					Call(p.owner, p.name);
@@ -146,7 +149,7 @@ namespace UnityEngine
 				var wait = r.routine.Current;
 				var www = wait as WWW;
 				if (www != null) www.Wait();
-				if (!(wait is WaitForSeconds) || Time.time + 1e-4f >= r.until) Advance(r);
+				if (!(wait is WaitForSeconds) || Due(r.until)) Advance(r);
 			}
 			coroutines.RemoveAll(r => r.done);
 			foreach (var b in Live()) if (b.started) Call(b, "LateUpdate");
