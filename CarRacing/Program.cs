@@ -46,7 +46,8 @@ namespace CarRacing
 				case "wait": Host.Run(F(w[1])); return;
 				case "show":
 					if (w.Length > 1) Console.WriteLine(w[1] + " at " + Find(w[1]).transform.position);
-					Show(w.Length > 1 ? new[] { Find(w[1]) } : Host.Objects.Where(g => g.transform.parent == null).ToArray());
+					if (w.Length > 1) Show(Find(w[1]), w[1], true);
+					else foreach (var root in Host.Objects.Where(g => g.transform.parent == null).ToArray()) Show(root, root.name, false);
 					return;
 				case "quit": Host.QuitRequested = true; return;
 				case "send":
@@ -75,23 +76,26 @@ namespace CarRacing
 			return s;
 		}
 
-		/// <summary>The text of each active label and the name of each active sprite (a named object's position first).</summary>
-		static void Show(GameObject[] roots)
-		{
-			foreach (var root in roots) Show(root, root.name);
-		}
-
-		static void Show(GameObject go, string path)
+		/// <summary>
+		/// The text of each active label and the name of each active sprite; with detail (a named object) also each
+		/// slider's value and each renderer's material, with its texture when one is set.
+		/// </summary>
+		static void Show(GameObject go, string path, bool detail)
 		{
 			if (!go.active) return;
 			var label = go.GetComponent<UILabel>();
 			var sprite = go.GetComponent<UISprite>();
+			var slider = go.GetComponent<UISlider>();
+			var material = go.renderer == null ? null : go.renderer.sharedMaterial;
 			if (label != null) Console.WriteLine(path + ": " + label.text);
 			if (sprite != null) Console.WriteLine(path + " [" + sprite.spriteName + "]");
+			if (detail && slider != null) Console.WriteLine(path + " (slider " + slider.sliderValue.ToString("0.00", CultureInfo.InvariantCulture) + ")");
+			if (detail && material != null)
+				Console.WriteLine(path + " <material " + material.name + (material.mainTexture == null ? "" : ", texture " + material.mainTexture.name) + ">");
 			for (int i = 0; i < go.transform.childCount; i++)
 			{
 				var child = go.transform.GetChild(i).gameObject;
-				Show(child, path + "/" + child.name);
+				Show(child, path + "/" + child.name, detail);
 			}
 		}
 	}

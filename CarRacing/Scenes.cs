@@ -59,6 +59,13 @@ namespace CarRacing
 
 		static Material Mat(string name) { return new Material { name = name }; }
 
+		/// <summary>Placeholder art: a renderer whose shared material is named after the object.</summary>
+		static GameObject Art(GameObject go)
+		{
+			go.AddComponent<Renderer>().sharedMaterial = Mat(go.name);
+			return go;
+		}
+
 		static GameObject Prefab(GameObject go)
 		{
 			Host.Prefab(go);
@@ -74,9 +81,8 @@ namespace CarRacing
 
 		static GameObject Segment(int id, string marker, bool barricade)
 		{
-			var road = Obj("Road" + id);
+			var road = Art(Obj("Road" + id));
 			road.AddComponent<Platform_Behaviour>();
-			road.AddComponent<Renderer>().material = Mat("Road" + id);
 			Obj("ObjectsSpawnPoint", road, true, "Untagged", 0, 0, 2.9f);
 			Box(Obj("TunnelMarker", road, true, marker, 0, 0, 2.9f), 4, 2, 0.2f, true);
 			if (barricade) Obj("BarricadeSpawnPoint", road, true, "Untagged", 0, 0, 1.5f);
@@ -90,13 +96,8 @@ namespace CarRacing
 			car.AddComponent<Rigidbody>();
 			Box(car, 0.5f, 0.5f, 1f, false, 0.25f);
 			var enemy = car.AddComponent<Enemy_Behaviour>();
-			Obj("Body", car).AddComponent<Renderer>().material = Mat(name);
-			var lights = new[] { "LIndicator0", "LIndicator1", "RIndicator0", "RIndicator1" }.Select(n =>
-			{
-				var light = Obj(n, car);
-				light.AddComponent<Renderer>().material = Mat(n);
-				return light;
-			}).ToArray();
+			Obj("Body", car).AddComponent<Renderer>().sharedMaterial = Mat(name);
+			var lights = new[] { "LIndicator0", "LIndicator1", "RIndicator0", "RIndicator1" }.Select(n => Art(Obj(n, car))).ToArray();
 			enemy.LIndicatorLight = lights.Take(2).ToArray();
 			enemy.RIndicatorLight = lights.Skip(2).ToArray();
 			enemy.IndicatorTexture = new[] { new Texture2D(1, 1) { name = "IndicatorOff" }, new Texture2D(1, 1) { name = "IndicatorOn" } };
@@ -151,25 +152,27 @@ namespace CarRacing
 			pb.NormalMat = Mat("PlayerNormal");
 			pb.RedMat = Mat("PlayerRed");
 			var playerCar = Obj("PlayerCar", player);
-			Obj("player", playerCar).AddComponent<Renderer>().material = pb.NormalMat;
+			Obj("player", playerCar).AddComponent<Renderer>().sharedMaterial = pb.NormalMat;
+			// Only the red car, owned from the start, shows unless Road_Platform picks another.
 			road.PlayersGO = new[] { "RedCar", "YellowCar", "BlueCar" }.Select(n =>
 			{
 				var car = Obj(n, playerCar);
 				Obj("TyreLeft", car).AddComponent<Tyre_Script>();
 				Obj("TyreRight", car).AddComponent<Tyre_Script>();
+				car.SetActiveRecursively(n == "RedCar");
 				return car;
 			}).ToArray();
-			Obj("NitroFire1", player);
-			Obj("NitroFire2", player);
+			Art(Obj("NitroFire1", player));
+			Art(Obj("NitroFire2", player));
 			Obj("WeponsStore", player);
 			var shield = Obj("CarShield", player, false);
-			shield.AddComponent<Renderer>().material = Mat("Shield");
+			shield.AddComponent<Renderer>().sharedMaterial = Mat("Shield");
 			shield.AddComponent<ShieldAnimation>();
 			pb.CarShield = main.CarShield = shield;
 			var range = Obj("PlayerRange", player, true, "PlayerRange");
 			Box(range, 6, 2, 8, true);
 			range.AddComponent<PlayerRange>().RoadPlatform_ref = road;
-			pb.GunMuzzleFlash = Obj("GunMuzzleFlash", null, false);
+			pb.GunMuzzleFlash = Art(Obj("GunMuzzleFlash", null, false));
 			pb.TutorialGO = Obj("TutCollider", null, false, "TutCollider");
 			Box(pb.TutorialGO, 4, 2, 0.5f, true);
 			pb.TiltTutorialPanel = Label("TiltTutorialPanel", null, "Tilt to steer", false).gameObject;
@@ -178,7 +181,7 @@ namespace CarRacing
 
 			// Prefabs
 			road.Platform = new[] { Segment(0, "TunnelExit", false), Segment(1, "TunnelEnter", false), Segment(2, "TunnelExit", true) };
-			curve.Mats = road.Platform.Select(p => p.renderer.material).ToArray();
+			curve.Mats = road.Platform.Select(p => p.renderer.sharedMaterial).ToArray();
 			road.EnemyCars = new[] { EnemyCar("Car", "EnemyCar", false), EnemyCar("Van", "EnemyCar2", false), EnemyCar("Police", "PoliceAsset", true) };
 			road.powerupArray = new[] { Pickup("Magnet"), Pickup("Shield") };
 			road.BulletPower = Pickup("BulletPower");
@@ -224,6 +227,13 @@ namespace CarRacing
 			right.SettingButton = Button("SettingButton", menu, "Settings");
 			right.StoreButton = Button("StoreButton", menu, "Store", false);
 			right.LeaderBoardButton = Button("LeaderBoardButton", menu, "Leaderboard", false);
+			// The buttons' animation, played when the menu shows: its events reveal them.
+			var menuClip = new AnimationClip { name = "MenuButtonsAnim", length = 1.5f };
+			var events = new[] { "FirstAnim", "SecondAnim", "ThirdAnim" };
+			for (int i = 0; i < events.Length; i++) menuClip.AddEvent(new AnimationEvent { functionName = events[i], time = 0.5f * (i + 1) });
+			var menuAnim = menu.AddComponent<Animation>();
+			menuAnim.AddClip(menuClip, menuClip.name);
+			menuAnim.clip = menuClip;
 
 			// Play
 			var play = click.PlayPanel = Obj("PlayPanel", null, false);

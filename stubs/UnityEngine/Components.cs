@@ -111,7 +111,7 @@ namespace UnityEngine
 
 	public class Material : Object
 	{
-		readonly Dictionary<string, Vector4> vectors = new Dictionary<string, Vector4>();
+		Dictionary<string, Vector4> vectors = new Dictionary<string, Vector4>();
 		public Texture mainTexture;
 		public Vector2 mainTextureOffset;
 		public void SetVector(string propertyName, Vector4 vector) { vectors[propertyName] = vector; }
@@ -120,11 +120,37 @@ namespace UnityEngine
 			Vector4 v;
 			return vectors.TryGetValue(propertyName, out v) ? v : new Vector4();
 		}
+
+		internal Material Copy()
+		{
+			var copy = (Material)MemberwiseClone();
+			copy.vectors = new Dictionary<string, Vector4>(vectors);
+			return copy;
+		}
 	}
 
+	/// <summary>material is the renderer's own: a copy of sharedMaterial made on first read, or the one set.</summary>
 	public class Renderer : Component
 	{
-		public Material material;
+		public Material sharedMaterial;
+		bool ownMaterial;
+
+		public Material material
+		{
+			get
+			{
+				if (!ownMaterial && sharedMaterial != null)
+				{
+					sharedMaterial = sharedMaterial.Copy();
+					ownMaterial = true;
+				}
+				return sharedMaterial;
+			}
+			set { sharedMaterial = value; ownMaterial = true; }
+		}
+
+		/// <summary>A clone shares the original's material until it reads its own.</summary>
+		internal override void ResetClone() { ownMaterial = false; }
 	}
 
 	/// <summary>A plain perspective camera: WorldToScreenPoint projects onto Screen.width x Screen.height.</summary>
@@ -161,23 +187,63 @@ namespace UnityEngine
 		string Muted() { return mute ? " (muted)" : ""; }
 	}
 
+	public sealed class AnimationEvent
+	{
+		public string functionName { get; set; }
+		public float time { get; set; }
+	}
+
+	/// <summary>No curves: a length and the events.</summary>
 	public class AnimationClip : Object
 	{
+		internal readonly List<AnimationEvent> events = new List<AnimationEvent>();
 		public float length { get; set; }
+		public void AddEvent(AnimationEvent evt) { events.Add(evt); }
 	}
 
 	public class AnimationState
 	{
-		public float length { get; internal set; }
+		internal AnimationClip clip;
+		internal float time;
+		public float length { get { return clip.length; } }
 	}
 
-	/// <summary>Knows its clips' names and lengths; playing one moves nothing.</summary>
+	/// <summary>Knows its clips; playing one moves nothing, but each of its events is sent to the object when the clip's time reaches it.</summary>
 	public class Animation : Behaviour
 	{
 		Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
+		AnimationState playing;
+		public AnimationClip clip;
+		public bool playAutomatically = true;
+
 		public AnimationState this[string name] { get { AnimationState s; return states.TryGetValue(name, out s) ? s : null; } }
-		public void AddClip(AnimationClip clip, string newName) { states[newName] = new AnimationState { length = clip.length }; }
-		public bool Play(string animation) { return states.ContainsKey(animation); }
+		public void AddClip(AnimationClip clip, string newName) { states[newName] = new AnimationState { clip = clip }; }
+
+		public bool Play(string animation)
+		{
+			playing = this[animation];
+			if (playing != null) playing.time = 0;
+			return playing != null;
+		}
+
+		/// <summary>The default clip plays when the object becomes active.</summary>
+		void OnEnable()
+		{
+			if (playAutomatically && clip != null) Play(clip.name);
+		}
+
+		/// <summary>One frame of the playing clip: the events it passes are sent, those left at its end too; then it stops.</summary>
+		internal void Sample(float deltaTime)
+		{
+			var state = playing;
+			if (state == null) return;
+			float from = state.time;
+			state.time += deltaTime;
+			bool end = state.time >= state.length;
+			foreach (var e in state.clip.events.ToList())
+				if (e.time >= from && (e.time < state.time || end)) gameObject.SendMessage(e.functionName);
+			if (end && playing == state) playing = null;
+		}
 	}
 
 	public class GUIStyle { }
@@ -187,5 +253,9 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Class)]
 	public sealed class ExecuteInEditMode : Attribute { }
 	[AttributeUsage(AttributeTargets.Class)]
-	public sealed class RequireComponent : Attribute { public RequireComponent(Type requiredComponent) { } }
+	public sealed class RequireComponent : Attribute
+	{
+		internal readonly Type type;
+		public RequireComponent(Type requiredComponent) { type = requiredComponent; }
+	}
 }

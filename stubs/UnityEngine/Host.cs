@@ -152,6 +152,8 @@ namespace UnityEngine
 				if (!(wait is WaitForSeconds) || Due(r.until)) Advance(r);
 			}
 			coroutines.RemoveAll(r => r.done);
+			foreach (var a in scene.Where(g => g.activeSelf).SelectMany(g => g.components.OfType<Animation>()).ToList())
+				if (a.enabled) a.Sample(Time.deltaTime);
 			foreach (var b in Live()) if (b.started) Call(b, "LateUpdate");
 			while (toDestroy.Count > 0)
 			{

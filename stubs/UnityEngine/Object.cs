@@ -132,9 +132,15 @@ namespace UnityEngine
 				}
 		}
 
-		public T AddComponent<T>() where T : Component, new()
+		public T AddComponent<T>() where T : Component, new() { return (T)AddComponent(typeof(T)); }
+
+		/// <summary>Each component that a RequireComponent attribute names and the object lacks is added first.</summary>
+		Component AddComponent(Type type)
 		{
-			var c = new T { go = this };
+			foreach (RequireComponent required in type.GetCustomAttributes(typeof(RequireComponent), true))
+				if (!components.Any(required.type.IsInstanceOfType)) AddComponent(required.type);
+			var c = (Component)Activator.CreateInstance(type);
+			c.go = this;
 			components.Add(c);
 			if (!Host.loading && inScene && activeSelf) Host.Wake(this);
 			return c;
@@ -149,8 +155,13 @@ namespace UnityEngine
 		}
 
 		public bool CompareTag(string t) { return tag == t; }
-		public void SendMessage(string methodName) { Host.Send(this, methodName, true); }
-		public void SendMessage(string methodName, object value) { Host.Send(this, methodName, true, value); }
+
+		/// <summary>The object and every parent active.</summary>
+		internal bool activeInHierarchy { get { return activeSelf && (transform.parentT == null || transform.parentT.go.activeInHierarchy); } }
+
+		/// <summary>Nothing is delivered to an object that is not active in the hierarchy.</summary>
+		public void SendMessage(string methodName) { if (activeInHierarchy) Host.Send(this, methodName, true); }
+		public void SendMessage(string methodName, object value) { if (activeInHierarchy) Host.Send(this, methodName, true, value); }
 
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }

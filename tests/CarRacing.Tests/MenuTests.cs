@@ -203,6 +203,11 @@ namespace CarRacing.Tests
 			Do("send ClickManager OnMainMenuToGarage");
 			Assert.False(Go("BlueCarRow/CoinImg").active);
 			Assert.Equal("check_bnt", Get<UISprite>("BlueCarRow/Check").spriteName);
+
+			PlayerPrefs.SetInt("PlayerId", 3);
+			Open();
+			Assert.True(Go("Player/PlayerCar/RedCar").active);
+			Assert.False(Go("Player/PlayerCar/YellowCar").active || Go("Player/PlayerCar/BlueCar").active);
 		}
 
 		[Fact]
@@ -232,11 +237,11 @@ namespace CarRacing.Tests
 		{
 			Open();
 			Assert.False(Go("GarageButton").active);
-			Do("send MainMenuPanel FirstAnim");
+			Host.Run(0.5f);
 			Assert.True(Go("GarageButton").active);
 			Assert.True(Go("StoreButton").active);
 			Assert.False(Go("LeaderBoardButton").active);
-			Do("send MainMenuPanel SecondAnim");
+			Host.Run(0.5f);
 			Assert.True(Go("LeaderBoardButton").active);
 		}
 
