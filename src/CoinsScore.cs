@@ -22,19 +22,19 @@ public class CoinsScore : MonoBehaviour
 	private AudiomanagerScript AudioManagerScriptRef;
 	
     /// <summary>
-    /// Resetting to the Awake position lets a pooled or reactivated coin reappear where placed
-    /// instead of where it was pulled.
+    /// Resetting to the Awake position in its coin set lets a pooled or reactivated coin reappear
+    /// where placed instead of where it was pulled.
     /// </summary>
     void OnDisable()
     {
-        transform.position = _coinInitPos;
+        transform.localPosition = _coinInitPos;
     }
 
     void Awake()
     {
        
 
-        _coinInitPos = gameObject.transform.position;
+        _coinInitPos = gameObject.transform.localPosition;
 		CoinTransform = this.transform;
         GameMangerGO = GameObject.Find("GameManager");
         mainscript = GameMangerGO.GetComponent<MainScript>();

@@ -78,8 +78,8 @@ public class Enemy_Behaviour : MonoBehaviour
     {
         if (this.Direction == TurnDirection.Left)
         {
-            this.RIndicatorLight[0].renderer.material.mainTexture = this.IndicatorTexture[0];
-            this.RIndicatorLight[1].renderer.material.mainTexture = this.IndicatorTexture[0];
+            this.LIndicatorLight[0].renderer.material.mainTexture = this.IndicatorTexture[0];
+            this.LIndicatorLight[1].renderer.material.mainTexture = this.IndicatorTexture[0];
         }
         else if (this.Direction == TurnDirection.Right)
         {
@@ -93,8 +93,8 @@ public class Enemy_Behaviour : MonoBehaviour
     {
         if (this.Direction == TurnDirection.Left)
         {
-            this.RIndicatorLight[0].renderer.material.mainTexture = this.IndicatorTexture[1];
-            this.RIndicatorLight[1].renderer.material.mainTexture = this.IndicatorTexture[1];
+            this.LIndicatorLight[0].renderer.material.mainTexture = this.IndicatorTexture[1];
+            this.LIndicatorLight[1].renderer.material.mainTexture = this.IndicatorTexture[1];
         }
         else if (this.Direction == TurnDirection.Right)
         {
@@ -283,6 +283,7 @@ public class Enemy_Behaviour : MonoBehaviour
                         }
                         base.StartCoroutine(this.ChangeCarLane(0.2f, 1f));
                         base.StopCoroutine("StopIndicator");
+                        base.StartCoroutine("StopIndicator");
                     }
                 }
                 else if (((this.DirectionChangeEnemy > 0.33f) && (this.DirectionChangeEnemy < 0.66f)) && (base.transform.position.x != -1f))
@@ -295,6 +296,7 @@ public class Enemy_Behaviour : MonoBehaviour
                     }
                     base.StartCoroutine(this.ChangeCarLane(0.2f, -1f));
                     base.StopCoroutine("StopIndicator");
+                    base.StartCoroutine("StopIndicator");
                 }
             }
             this.EnemyTransform.Translate(0f, 0f, Time.deltaTime * this.Speed);

@@ -234,6 +234,7 @@ public class Player_Behaviour : MonoBehaviour {
 			mainScript.gamestate=GameState.Dead;
 			rigidbody.constraints=RigidbodyConstraints.FreezeAll;
 			ClickManagerRef.CallGameOverHUD(scoreManager.CoinsScores,(int)scoreManager.score);
+			tempBool=false;
 			
 			virtualstore.AddCoins(scoreManager.CoinsScores);
 			
@@ -254,14 +255,14 @@ public class Player_Behaviour : MonoBehaviour {
 				mainScript.gamestate=GameState.Dead;
 				rigidbody.constraints=RigidbodyConstraints.FreezeAll;
 				
-				// OnTriggerStay keeps firing after death, so tempBool shows the game-over HUD only
-				// once.
+				// OnTriggerStay keeps firing after death, so tempBool shows the game-over HUD and
+				// pays the coins only once; a car crash clears it too.
 				if(tempBool==true)
 				{
 					ClickManagerRef.CallGameOverHUD(scoreManager.CoinsScores,(int)scoreManager.score);
 					tempBool=false;
+					virtualstore.AddCoins(scoreManager.CoinsScores);
 				}
-				virtualstore.AddCoins(scoreManager.CoinsScores);
 				
 				StopBlinking();
 			}

@@ -174,12 +174,16 @@ namespace CarRacing.Tests
 		[Fact]
 		public void Traffic_ChangesLaneWithBlinkingIndicators_PoliceLightsFlash_RangeRemovesPassedCars()
 		{
-			Open();
+			// No barricades: the player stands still below, while the blinking runs out.
+			Host.Load("CarRacing");
+			Road.Platform[2] = Road.Platform[0];
+			Host.Step();
 			Race();
 			Host.Run(9);
 			Get<ScoreManager>("GameManager").score = 1500;
 			var cars = Enumerable.Range(0, 20).Select(i => Spawn(Road.EnemyCars[0], 0.5f, 8 + i * 0.1f)).ToList();
 			var police = Spawn(Road.EnemyCars[2], -1, 8);
+			var far = Spawn(Road.EnemyCars[0], -1, 40);
 			var lights = police.GetComponent<policeLight>().Lights;
 			Host.Run(0.25f);
 			Assert.True(lights[0].active && !lights[1].active);
@@ -187,10 +191,23 @@ namespace CarRacing.Tests
 			Assert.True(!lights[0].active && lights[1].active);
 			Assert.Contains(cars, c => c.transform.position.x > 0.5f);
 			Assert.Contains(cars, c => c.transform.position.x < 0.5f);
-			Assert.Contains(cars, c => c.GetComponent<Enemy_Behaviour>().RIndicatorLight[0].renderer.material.mainTexture.name == "IndicatorOn");
+			Assert.Contains(cars, c => Lit(c, false) && c.transform.position.x < 0.5f);
+			Assert.Contains(cars, c => Lit(c, true) && c.transform.position.x > 0.5f);
+			Assert.False(Lit(far, true) || Lit(far, false));
+			Main.gamestate = GameState.Dead;
+			Host.Run(3.6f);
+			Assert.DoesNotContain(cars, c => Lit(c, true) || Lit(c, false));
+			Main.gamestate = GameState.Running;
 			Host.Run(3);
 			Assert.All(cars, c => Assert.False(c));
 			Assert.True(police);
+		}
+
+		static bool Lit(GameObject car, bool left)
+		{
+			var enemy = car.GetComponent<Enemy_Behaviour>();
+			var texture = (left ? enemy.LIndicatorLight : enemy.RIndicatorLight)[0].renderer.material.mainTexture;
+			return texture != null && texture.name == "IndicatorOn";
 		}
 
 		[Fact]
@@ -212,6 +229,13 @@ namespace CarRacing.Tests
 			Assert.Equal(5, Host.Output.Count(l => l == "AudioSource.PlayOneShot coin"));
 			Host.Run(1);
 			Assert.False(set.active);
+			Road.coinAsset = new[] { set };
+			for (int k = 1; k <= 3; k++)
+			{
+				set.SetActiveRecursively(false);
+				Road.CreateCoins(Player.position + new Vector3(0, 0, 40 * k));
+			}
+			Assert.All(Enumerable.Range(0, 5), k => Assert.InRange(set.transform.GetChild(k).position.z - set.transform.position.z, 0f, 5f));
 
 			var manager = Get<ScoreManager>("GameManager");
 			manager.score = 700;
@@ -333,6 +357,7 @@ namespace CarRacing.Tests
 			Race(false);
 			Host.Run(1);
 			Get<ScoreManager>("GameManager").CoinsScores = 12;
+			Spawn(Road.BarricadeGO, 0, 0);
 			Spawn(Road.EnemyCars[0], 0, 0.5f);
 			Host.Step();
 			Assert.Equal(GameState.Dead, Main.gamestate);
@@ -346,6 +371,9 @@ namespace CarRacing.Tests
 			Assert.False(Go("PlayPanel").active);
 			Assert.Equal("12", Text("CoinsLabel"));
 			Assert.Equal(distance.ToString(), Text("DistanceLabel"));
+			Host.Run(0.5f);
+			Assert.Single(Host.Output, l => l == "sncndh");
+			Assert.Equal(1012, PlayerPrefs.GetInt("Coins"));
 		}
 
 		[Fact]
@@ -377,6 +405,7 @@ namespace CarRacing.Tests
 		{
 			Open();
 			Race();
+			Get<ScoreManager>("GameManager").CoinsScores = 5;
 			Spawn(Road.BarricadeGO, 0, 11.5f);
 			Host.Run(0.6f);
 			Assert.Equal("PlayerRed", Go("Player/PlayerCar/player").renderer.material.name);
@@ -387,6 +416,7 @@ namespace CarRacing.Tests
 			Assert.Equal("PlayerNormal", Go("Player/PlayerCar/player").renderer.material.name);
 			Host.Run(2);
 			Assert.Single(Host.Output, l => l == "sncndh");
+			Assert.Equal(1005, PlayerPrefs.GetInt("Coins"));
 
 			var passed = Spawn(Road.BarricadeGO, 0, -15);
 			Host.Step();
