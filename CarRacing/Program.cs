@@ -78,7 +78,7 @@ namespace CarRacing
 
 		/// <summary>
 		/// The text of each active label and the name of each active sprite; with detail (a named object) also each
-		/// slider's value and each renderer's material, with its texture when one is set.
+		/// yellow label, each slider's value and each renderer's material, with its texture when one is set.
 		/// </summary>
 		static void Show(GameObject go, string path, bool detail)
 		{
@@ -88,6 +88,7 @@ namespace CarRacing
 			var slider = go.GetComponent<UISlider>();
 			var material = go.renderer == null ? null : go.renderer.sharedMaterial;
 			if (label != null) Console.WriteLine(path + ": " + label.text);
+			if (detail && label != null && label.color.Equals(Color.yellow)) Console.WriteLine(path + " (yellow)");
 			if (sprite != null) Console.WriteLine(path + " [" + sprite.spriteName + "]");
 			if (detail && slider != null) Console.WriteLine(path + " (slider " + slider.sliderValue.ToString("0.00", CultureInfo.InvariantCulture) + ")");
 			if (detail && material != null)

@@ -77,7 +77,8 @@ public class GlobalHighScoreDataScript : MonoBehaviour {
 	}
 	//get score of mainmenu rank
 	public void GetGlobalUserDataVal(){
-		// The list is fetched only after the initial request answers exactly "done".
+		// The list is fetched only after the initial request answers exactly "done"; any other
+		// answer hides the loading sprite.
 		StartCoroutine("GetScoreMainInitial");
 	}
 	//get score of leaderboard rank
@@ -92,6 +93,8 @@ public class GlobalHighScoreDataScript : MonoBehaviour {
 		yield return www12;
 		if(www12.text=="done"){
 			GetScoreMainNew();
+		}else{
+			loadingSprite.SetActiveRecursively(false);
 		}
 	}
 	
@@ -100,9 +103,8 @@ public class GlobalHighScoreDataScript : MonoBehaviour {
 		int scoreIndex=0;
 		int rankIndex=0;
 		int uidIndex=0;
-		// Stays 1 when no returned row carries this device's UUID, so the second row gets the
-		// highlight.
-		int currentuserIndex=1;
+		// Stays -1 when no returned row carries this device's UUID, so no row gets the highlight.
+		int currentuserIndex=-1;
 		
 		WWWForm form = new WWWForm();
 		
@@ -121,7 +123,7 @@ public class GlobalHighScoreDataScript : MonoBehaviour {
 		yield return www;
 		
 		if(www.text==string.Empty){
-			
+			loadingSprite.SetActiveRecursively(false);
 		}else{
 			
 			string response = www.text;
@@ -188,6 +190,7 @@ public class GlobalHighScoreDataScript : MonoBehaviour {
 			}			
 		}
 		//highlight current user data
+		if(currentuserIndex<0) yield break;
 		nameLabels[currentuserIndex].GetComponent<UILabel>().color=Color.yellow;
 		scoreLabels[currentuserIndex].GetComponent<UILabel>().color=Color.yellow;
 		rankLabels[currentuserIndex].GetComponent<UILabel>().color=Color.yellow;
@@ -212,6 +215,8 @@ public class GlobalHighScoreDataScript : MonoBehaviour {
 			yield return www12;
 			if(www12.text=="done"){
 				GetScoreMainNew1();
+			}else{
+				loadingSpriteNew.SetActiveRecursively(false);
 			}
 	}
 	
@@ -224,7 +229,7 @@ public class GlobalHighScoreDataScript : MonoBehaviour {
 		int scoreIndex=0;
 		int rankIndex=0;
 		int uidIndex=0;
-		int currentuserIndex=1;
+		int currentuserIndex=-1;
 		
 		WWWForm form = new WWWForm();
 		
@@ -241,7 +246,7 @@ public class GlobalHighScoreDataScript : MonoBehaviour {
 		yield return www;
 		
 		if(www.text==string.Empty){
-			
+			loadingSpriteNew.SetActiveRecursively(false);
 		}else{
 			
 			string response = www.text;
@@ -300,6 +305,7 @@ public class GlobalHighScoreDataScript : MonoBehaviour {
 			}			
 		}
 		//highlight current user data
+		if(currentuserIndex<0) yield break;
 		nameLabels1[currentuserIndex].GetComponent<UILabel>().color=Color.yellow;
 		scoreLabels1[currentuserIndex].GetComponent<UILabel>().color=Color.yellow;
 		rankLabels1[currentuserIndex].GetComponent<UILabel>().color=Color.yellow;

@@ -233,10 +233,14 @@ public class Player_Behaviour : MonoBehaviour {
 			AudioManagerScriptRef.HitSound();
 			mainScript.gamestate=GameState.Dead;
 			rigidbody.constraints=RigidbodyConstraints.FreezeAll;
-			ClickManagerRef.CallGameOverHUD(scoreManager.CoinsScores,(int)scoreManager.score);
-			tempBool=false;
-			
-			virtualstore.AddCoins(scoreManager.CoinsScores);
+			// tempBool ends the run and pays the coins once, also when a second car hits.
+			if(tempBool==true)
+			{
+				ClickManagerRef.CallGameOverHUD(scoreManager.CoinsScores,(int)scoreManager.score);
+				tempBool=false;
+				
+				virtualstore.AddCoins(scoreManager.CoinsScores);
+			}
 			
 		}
 	}
@@ -412,8 +416,11 @@ public class Player_Behaviour : MonoBehaviour {
 	void BlinkCar()
 	{
 				// Starts a red/normal material toggle every 0.5 s that runs until StopBlinking
-				// cancels both invokes.
-				Invoke("ApplyRedMat",.5f);
+				// cancels both invokes; while one runs, OnTriggerStay starts no other.
+				if(!IsInvoking("ApplyRedMat") && !IsInvoking("ApplyNormalMat"))
+				{
+					Invoke("ApplyRedMat",.5f);
+				}
 	}
 	void ApplyNormalMat()
 	{

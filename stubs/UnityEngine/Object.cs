@@ -231,6 +231,7 @@ namespace UnityEngine
 
 		public void Invoke(string methodName, float time) { Host.invokes.Add(new Host.Pending { owner = this, name = methodName, at = Time.time + time, frame = Host.frameCount }); }
 		public void CancelInvoke(string methodName) { Host.invokes.RemoveAll(i => i.owner == this && i.name == methodName); }
+		public bool IsInvoking(string methodName) { return Host.invokes.Exists(i => i.owner == this && i.name == methodName); }
 		public static void print(object message) { Debug.Log(message); }
 	}
 

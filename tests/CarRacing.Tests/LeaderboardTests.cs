@@ -117,7 +117,7 @@ namespace CarRacing.Tests
 		}
 
 		[Fact]
-		public void GameOver_ServerDown_PrintsThePostErrorAndKeepsTheRows()
+		public void GameOver_ServerDown_PrintsThePostErrorKeepsTheRowsAndHidesTheLoadingSprite()
 		{
 			Environment.SetEnvironmentVariable("http_proxy", FreeUrl());
 			PlayerPrefs.SetInt("name", 1);
@@ -129,7 +129,7 @@ namespace CarRacing.Tests
 			Host.Run(5);
 			Assert.Contains(Host.Output, l => l.StartsWith("There was an error posting the high score: "));
 			Assert.Equal(new[] { "", "", "", "", "" }, Column("GameOverPannel", "Name"));
-			Assert.True(Go("GameOverPannel/Loading").active);
+			Assert.False(Go("GameOverPannel/Loading").active);
 		}
 
 		[Fact]
@@ -192,12 +192,12 @@ namespace CarRacing.Tests
 		}
 
 		[Fact]
-		public void LeaderboardParsing_AnEmptyAnswerLeavesTheRowsAndTheLoadingSprite()
+		public void LeaderboardParsing_AnEmptyAnswerLeavesTheRows_HidesTheLoadingSprite_HighlightsNoRow()
 		{
 			Answer("");
 			Assert.Equal(new[] { "", "", "", "", "" }, Column("LeaderBoardHUD", "Name"));
-			Assert.True(Go("LeaderBoardHUD/Loading").active);
-			Assert.True(Yellow("LeaderBoardHUD", 1));
+			Assert.False(Go("LeaderBoardHUD/Loading").active);
+			Assert.False(Yellow("LeaderBoardHUD", 1));
 		}
 	}
 }

@@ -359,6 +359,7 @@ namespace CarRacing.Tests
 			Get<ScoreManager>("GameManager").CoinsScores = 12;
 			Spawn(Road.BarricadeGO, 0, 0);
 			Spawn(Road.EnemyCars[0], 0, 0.5f);
+			Spawn(Road.EnemyCars[1], 0, 0.5f);
 			Host.Step();
 			Assert.Equal(GameState.Dead, Main.gamestate);
 			Assert.True(Printed("AudioSource.PlayOneShot hit"));
