@@ -288,8 +288,13 @@ public class ClickManager_Control : MonoBehaviour {
 		
 	}
 
+	// A countdown for each bar; a pickup during one starts the next, and the earlier one stops.
+	int[] countdowns = new int[2];
+
 	IEnumerator StartTime( float _time ,GameObject ProgressBar)
 	{
+		int bar = ( ProgressBar == MagnetProgressbar ) ? 0 : 1;
+		int countdown = ++countdowns[bar];
 		ProgressBar.GetComponent<UISlider>().sliderValue = 1f;
 		int i = 0;
 		float time = _time;
@@ -301,6 +306,10 @@ public class ClickManager_Control : MonoBehaviour {
 		{	
 			ProgressBar.GetComponent<UISlider>().sliderValue -= t;
 			yield return new WaitForSeconds(0.1f);
+			if( countdown != countdowns[bar] )
+			{
+				yield break;
+			}
 			timeElapsed += 0.1f;
 			string s = timeElapsed.ToString("0.0");
 			

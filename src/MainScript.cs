@@ -13,27 +13,34 @@ public class MainScript : MonoBehaviour
     public int CountDead;
     public bool BulletActive;
     public GameObject CarShield;
+    private int[] pickups = new int[5];
 
     /// <summary>
-    /// Once the wait ends, this resets the next power-up timer to 20 and clears whichever power-up
-    /// is active at that moment. A power-up picked up during the wait is the one that gets cleared.
+    /// Once the wait ends, this resets the next power-up timer to 20 and clears the power-up picked up
+    /// as it started, unless that one was picked up again during the wait: the later timer clears it.
     /// </summary>
     private System.Collections.IEnumerator ResetPowerUpCoroutine(float wait)
     {
+        PlayerState powerUp = this.playerState;
+        int pickup = ++this.pickups[(int)powerUp];
         yield return new WaitForSeconds(wait);
+        if (pickup != this.pickups[(int)powerUp])
+        {
+            yield break;
+        }
         this.Player_BehaviourRef.NextPowerGenTime = 20f;
-        if (this.playerState == PlayerState.Magnet)
+        if (powerUp == PlayerState.Magnet)
         {
             this.attractCoins = false;
-            this.playerState = PlayerState.None;
+            this.playerState = (this.playerState == powerUp) ? PlayerState.None : this.playerState;
         }
-        if (this.playerState == PlayerState.Shield)
+        if (powerUp == PlayerState.Shield)
         {
             this.CarShield.SetActiveRecursively(false);
             NGUIDebug.Log("SDDD");
             // Turns collisions between layers 8 and 9 back on, since the shield disables them.
             Physics.IgnoreLayerCollision(8, 9, false);
-            this.playerState = PlayerState.None;
+            this.playerState = (this.playerState == powerUp) ? PlayerState.None : this.playerState;
         }
         if (this.playerState == PlayerState.Bullet)
         {

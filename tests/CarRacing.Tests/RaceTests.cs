@@ -310,7 +310,7 @@ namespace CarRacing.Tests
 		}
 
 		[Fact]
-		public void PowerUpReset_ClearsWhicheverPowerUpIsActiveWhenItEnds()
+		public void PowerUpReset_ClearsThePowerUpItTimed_OneTakenMeanwhileRunsItsOwnTime()
 		{
 			Open();
 			Race();
@@ -329,6 +329,19 @@ namespace CarRacing.Tests
 			Host.Run(0.6f);
 			Assert.False(Main.BulletActive);
 			Assert.False(Go("Player/WeponsStore").active);
+
+			Host.Run(4.5f);
+			foreach (var roadPickup in Host.Objects.Where(g => g.tag == "Magnet" || g.tag == "Shield").ToArray()) UnityEngine.Object.Destroy(roadPickup);
+			Spawn(Road.powerupArray[0], 0, 0);
+			Host.Run(3);
+			Spawn(Road.powerupArray[1], 0, 0);
+			Host.Run(4.2f);
+			Assert.False(Main.attractCoins);
+			Assert.True(Go("CarShield").active);
+			Assert.Equal(PlayerState.Shield, Main.playerState);
+			Host.Run(3);
+			Assert.False(Go("CarShield").active);
+			Assert.Equal(PlayerState.None, Main.playerState);
 		}
 
 		[Fact]
