@@ -45,8 +45,12 @@ namespace CarRacing
 			{
 				case "wait": Host.Run(F(w[1])); return;
 				case "show":
-					if (w.Length > 1) Console.WriteLine(w[1] + " at " + Find(w[1]).transform.position);
-					if (w.Length > 1) Show(Find(w[1]), w[1], true);
+					if (w.Length > 1)
+					{
+						var go = Find(w[1]);
+						Console.WriteLine(w[1] + " at " + go.transform.position);
+						Show(go, w[1], true);
+					}
 					else foreach (var root in Host.Objects.Where(g => g.transform.parent == null).ToArray()) Show(root, root.name, false);
 					return;
 				case "quit": Host.QuitRequested = true; return;
