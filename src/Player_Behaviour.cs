@@ -17,7 +17,7 @@ public class Player_Behaviour : MonoBehaviour {
 	float speed;
 	
 	Vector3 rotationangle = Vector2.zero;
-	bool tempBool=true;
+	bool isGameOverPending=true;
 	
 	public GameObject Cam;
 	public GameObject Bullet;
@@ -227,17 +227,17 @@ public class Player_Behaviour : MonoBehaviour {
 		if(Obstacle.gameObject.layer.Equals(8))//for Enemy Cars
 		{
 			EnableNitros=false;
-			ShowMuzzleFlash();
+			ShowNitroFire();
 			
 			AudioManagerScriptRef.StopAllSound();
 			AudioManagerScriptRef.HitSound();
 			mainScript.gamestate=GameState.Dead;
 			rigidbody.constraints=RigidbodyConstraints.FreezeAll;
-			// tempBool ends the run and pays the coins once, also when a second car hits.
-			if(tempBool==true)
+			// The run ends and the coins are paid once, also when a second car hits.
+			if(isGameOverPending==true)
 			{
 				ClickManagerRef.CallGameOverHUD(scoreManager.CoinsScores,(int)scoreManager.score);
-				tempBool=false;
+				isGameOverPending=false;
 				
 				virtualstore.AddCoins(scoreManager.CoinsScores);
 			}
@@ -255,16 +255,16 @@ public class Player_Behaviour : MonoBehaviour {
 			if(Time.time-BarricadeCollisionTime>1.7f)//WaitTime 1.7
 			{
 				EnableNitros=false;
-				ShowMuzzleFlash();
+				ShowNitroFire();
 				mainScript.gamestate=GameState.Dead;
 				rigidbody.constraints=RigidbodyConstraints.FreezeAll;
 				
-				// OnTriggerStay keeps firing after death, so tempBool shows the game-over HUD and
-				// pays the coins only once; a car crash clears it too.
-				if(tempBool==true)
+				// OnTriggerStay keeps firing after death, so isGameOverPending lets the game-over HUD show
+				// and the coins be paid only once; a car crash clears it too.
+				if(isGameOverPending==true)
 				{
 					ClickManagerRef.CallGameOverHUD(scoreManager.CoinsScores,(int)scoreManager.score);
-					tempBool=false;
+					isGameOverPending=false;
 					virtualstore.AddCoins(scoreManager.CoinsScores);
 				}
 				
@@ -454,7 +454,7 @@ public class Player_Behaviour : MonoBehaviour {
 					
 					nitrosValue -=1*Time.deltaTime;
 					EnableNitros=true;
-					ShowMuzzleFlash();
+					ShowNitroFire();
 					if(PlayBoostSound==false)
 					{
 						AudioManagerScriptRef.BoostSound();
@@ -465,7 +465,7 @@ public class Player_Behaviour : MonoBehaviour {
 				if(touch.phase==TouchPhase.Ended || touch.phase==TouchPhase.Canceled)//End
 			    {
 				  	EnableNitros=false;
-					ShowMuzzleFlash();		
+					ShowNitroFire();		
 					AudioManagerScriptRef.StopAllSound();
 					AudioManagerScriptRef.BikeEngineSound();
 					PlayBoostSound=false;
@@ -529,7 +529,7 @@ public class Player_Behaviour : MonoBehaviour {
 					
 					nitrosValue -=1*Time.deltaTime;
 					EnableNitros=true;
-					ShowMuzzleFlash();
+					ShowNitroFire();
 					if(PlayBoostSound==false)
 					{
 						AudioManagerScriptRef.BoostSound();
@@ -544,7 +544,7 @@ public class Player_Behaviour : MonoBehaviour {
 					if( Input.mousePosition.x < Screen.width/2)
 					{
 						EnableNitros=false;
-						ShowMuzzleFlash();		
+						ShowNitroFire();		
 						AudioManagerScriptRef.StopAllSound();
 						AudioManagerScriptRef.BikeEngineSound();
 						PlayBoostSound=false;
@@ -553,7 +553,7 @@ public class Player_Behaviour : MonoBehaviour {
 		
 	}
 	
-	void ShowMuzzleFlash()
+	void ShowNitroFire()
 	{
 		if(EnableNitros==true)
 		{
