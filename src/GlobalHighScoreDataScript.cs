@@ -58,15 +58,13 @@ public class GlobalHighScoreDataScript : MonoBehaviour {
 	
 	public IEnumerator PostGlobalScoreData(string uid,int score)
 	{
-		string _uuid = UUID;
-		int _score = score;
 		// The name is read when the post is built, so it must be saved before PostGlobalScore.
 		// Both callers save it first.
 		string _username=PlayerPrefs.GetString("username");
 		//create a form object
 		WWWForm form = new WWWForm();
-		form.AddField("uid",_uuid);
-		form.AddField("score",_score);
+		form.AddField("uid",UUID);
+		form.AddField("score",score);
 		form.AddField("name",_username);
 		yield return new WaitForSeconds(0.2f);
 		WWW www = new WWW(PostScoreUrl, form);
@@ -87,11 +85,11 @@ public class GlobalHighScoreDataScript : MonoBehaviour {
 	}
 	
 	private IEnumerator GetScoreMainInitial(){
-		WWWForm form12 = new WWWForm();
-		form12.AddField("uid",UUID);
-		WWW www12 = new WWW(GetHighscoreUrlInitial, form12);
-		yield return www12;
-		if(www12.text=="done"){
+		WWWForm form = new WWWForm();
+		form.AddField("uid",UUID);
+		WWW www = new WWW(GetHighscoreUrlInitial, form);
+		yield return www;
+		if(www.text=="done"){
 			GetScoreMainNew();
 		}else{
 			loadingSprite.SetActiveRecursively(false);
@@ -176,10 +174,10 @@ public class GlobalHighScoreDataScript : MonoBehaviour {
 				}
 				// Names of 14 or more characters are cut to 14 plus "..". For example, a
 				// 20-character name shows as 16 characters.
-				if(names[i].ToString().Length>=14){
-					nameLabels[i].text=names[i].ToString().Substring(0,14)+"..";
+				if(names[i].Length>=14){
+					nameLabels[i].text=names[i].Substring(0,14)+"..";
 				}else if(i==currentuserIndex){
-					nameLabels[i].GetComponent<UILabel>().text=names[i];
+					nameLabels[i].text=names[i];
 				}else{
 					nameLabels[i].text=names[i];	
 				}
@@ -191,9 +189,9 @@ public class GlobalHighScoreDataScript : MonoBehaviour {
 		}
 		//highlight current user data
 		if(currentuserIndex<0) yield break;
-		nameLabels[currentuserIndex].GetComponent<UILabel>().color=Color.yellow;
-		scoreLabels[currentuserIndex].GetComponent<UILabel>().color=Color.yellow;
-		rankLabels[currentuserIndex].GetComponent<UILabel>().color=Color.yellow;
+		nameLabels[currentuserIndex].color=Color.yellow;
+		scoreLabels[currentuserIndex].color=Color.yellow;
+		rankLabels[currentuserIndex].color=Color.yellow;
 	
 	}
 	
@@ -209,11 +207,11 @@ public class GlobalHighScoreDataScript : MonoBehaviour {
 	}
 	
 	private IEnumerator GetScoreMainInitial1(){
-			WWWForm form12 = new WWWForm();
-			form12.AddField("uid",UUID);
-			WWW www12 = new WWW(GetHighscoreUrlInitial, form12);
-			yield return www12;
-			if(www12.text=="done"){
+			WWWForm form = new WWWForm();
+			form.AddField("uid",UUID);
+			WWW www = new WWW(GetHighscoreUrlInitial, form);
+			yield return www;
+			if(www.text=="done"){
 				GetScoreMainNew1();
 			}else{
 				loadingSpriteNew.SetActiveRecursively(false);
@@ -292,10 +290,10 @@ public class GlobalHighScoreDataScript : MonoBehaviour {
 				if (names[i]==null){
 					break;
 				}
-				if(names[i].ToString().Length>=14){
-					nameLabels1[i].text=names[i].ToString().Substring(0,14)+"..";
+				if(names[i].Length>=14){
+					nameLabels1[i].text=names[i].Substring(0,14)+"..";
 				}else if(i==currentuserIndex){
-					nameLabels1[i].GetComponent<UILabel>().text=names[i];
+					nameLabels1[i].text=names[i];
 				}else{
 					nameLabels1[i].text=names[i];	
 				}
@@ -306,9 +304,9 @@ public class GlobalHighScoreDataScript : MonoBehaviour {
 		}
 		//highlight current user data
 		if(currentuserIndex<0) yield break;
-		nameLabels1[currentuserIndex].GetComponent<UILabel>().color=Color.yellow;
-		scoreLabels1[currentuserIndex].GetComponent<UILabel>().color=Color.yellow;
-		rankLabels1[currentuserIndex].GetComponent<UILabel>().color=Color.yellow;
+		nameLabels1[currentuserIndex].color=Color.yellow;
+		scoreLabels1[currentuserIndex].color=Color.yellow;
+		rankLabels1[currentuserIndex].color=Color.yellow;
 	}
 	
 }
