@@ -34,8 +34,7 @@ public class CurvePath : MonoBehaviour
     /// </summary>
     private int GetRandomNumber()
     {
-        int num = 0;
-        num = UnityEngine.Random.Range(0, 6);
+        int num = UnityEngine.Random.Range(0, 6);
         while (num == this.PreviousVal)
         {
             num = UnityEngine.Random.Range(0, 6);
@@ -52,32 +51,27 @@ public class CurvePath : MonoBehaviour
     {
         while (this.mainScript.gamestate == GameState.Running)
         {
-            yield return new WaitForSeconds((float) UnityEngine.Random.Range(8, 15));
+            yield return new WaitForSeconds(UnityEngine.Random.Range(8, 15));
             int Rand = this.GetRandomNumber();
             switch (Rand)
             {
                 case 1:
-                    this._curveDir = CurveDir.None;
                     this._curveDir = CurveDir.Left;
                     break;
 
                 case 2:
-                    this._curveDir = CurveDir.None;
                     this._curveDir = CurveDir.Straight;
                     break;
 
                 case 3:
-                    this._curveDir = CurveDir.None;
                     this._curveDir = CurveDir.Right;
                     break;
 
                 case 4:
-                    this._curveDir = CurveDir.None;
                     this._curveDir = CurveDir.Up;
                     break;
 
                 case 5:
-                    this._curveDir = CurveDir.None;
                     this._curveDir = CurveDir.Down;
                     break;
             }
@@ -102,7 +96,7 @@ public class CurvePath : MonoBehaviour
                 this.Offset.y = Mathf.MoveTowards(this.Offset.y, 0f, Time.deltaTime * 25f);
                 // The target is re-rolled between 100 and 149 every frame, so the offset settles
                 // near that band rather than on one value.
-                this.Offset.x = Mathf.MoveTowards(this.Offset.x, (float) UnityEngine.Random.Range(100, 150), Time.deltaTime * 25f);
+                this.Offset.x = Mathf.MoveTowards(this.Offset.x, UnityEngine.Random.Range(100, 150), Time.deltaTime * 25f);
                 foreach (Material material in this.Mats)
                 {
                     material.SetVector("_NearCurve", this.Offset);
@@ -111,37 +105,37 @@ public class CurvePath : MonoBehaviour
             else if (this._curveDir == CurveDir.Right)
             {
                 this.Offset.y = Mathf.MoveTowards(this.Offset.y, 0f, Time.deltaTime * 25f);
-                this.Offset.x = Mathf.MoveTowards(this.Offset.x, (float) (-1 * UnityEngine.Random.Range(100, 150)), Time.deltaTime * 25f);
-                foreach (Material material2 in this.Mats)
+                this.Offset.x = Mathf.MoveTowards(this.Offset.x, -1 * UnityEngine.Random.Range(100, 150), Time.deltaTime * 25f);
+                foreach (Material material in this.Mats)
                 {
-                    material2.SetVector("_NearCurve", this.Offset);
+                    material.SetVector("_NearCurve", this.Offset);
                 }
             }
             else if (this._curveDir == CurveDir.Straight)
             {
                 this.Offset.y = Mathf.MoveTowards(this.Offset.y, 0f, Time.deltaTime * 25f);
                 this.Offset.x = Mathf.MoveTowards(this.Offset.x, 0f, Time.deltaTime * 25f);
-                foreach (Material material3 in this.Mats)
+                foreach (Material material in this.Mats)
                 {
-                    material3.SetVector("_NearCurve", this.Offset);
+                    material.SetVector("_NearCurve", this.Offset);
                 }
             }
             else if (this._curveDir == CurveDir.Down)
             {
                 // Vertical bends keep the current horizontal offset and only change y toward a
                 // target re-rolled each frame.
-                this.Offset.y = Mathf.MoveTowards(this.Offset.y, (float) (-1 * UnityEngine.Random.Range(90, 0x71)), Time.deltaTime * 25f);
-                foreach (Material material4 in this.Mats)
+                this.Offset.y = Mathf.MoveTowards(this.Offset.y, -1 * UnityEngine.Random.Range(90, 113), Time.deltaTime * 25f);
+                foreach (Material material in this.Mats)
                 {
-                    material4.SetVector("_NearCurve", this.Offset);
+                    material.SetVector("_NearCurve", this.Offset);
                 }
             }
             else if (this._curveDir == CurveDir.Up)
             {
-                this.Offset.y = Mathf.MoveTowards(this.Offset.y, (float) (1 * UnityEngine.Random.Range(90, 0x71)), Time.deltaTime * 25f);
-                foreach (Material material5 in this.Mats)
+                this.Offset.y = Mathf.MoveTowards(this.Offset.y, UnityEngine.Random.Range(90, 113), Time.deltaTime * 25f);
+                foreach (Material material in this.Mats)
                 {
-                    material5.SetVector("_NearCurve", this.Offset);
+                    material.SetVector("_NearCurve", this.Offset);
                 }
             }
         }
