@@ -291,14 +291,12 @@ public class ClickManager_Control : MonoBehaviour {
 	// A countdown for each bar; a pickup during one starts the next, and the earlier one stops.
 	int[] countdowns = new int[2];
 
-	IEnumerator StartTime( float _time ,GameObject ProgressBar)
+	IEnumerator StartTime( float time ,GameObject ProgressBar)
 	{
 		int bar = ( ProgressBar == MagnetProgressbar ) ? 0 : 1;
 		int countdown = ++countdowns[bar];
 		ProgressBar.GetComponent<UISlider>().sliderValue = 1f;
 		int i = 0;
-		float time = _time;
-		float timeElapsed = 0f;
 		// Ten 0.1 s ticks per second: 5 s gives 50 ticks of 0.02 each. The tick count is
 		// truncated, so 2.55 s gives 25 ticks, and under 0.1 s gives none.
 		float t = 1f/(10f*time);
@@ -310,8 +308,6 @@ public class ClickManager_Control : MonoBehaviour {
 			{
 				yield break;
 			}
-			timeElapsed += 0.1f;
-			string s = timeElapsed.ToString("0.0");
 			
 			
 			i++;

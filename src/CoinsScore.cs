@@ -76,7 +76,7 @@ public class CoinsScore : MonoBehaviour
     void OnTriggerEnter(Collider Col)
     {
         // Triggers outside Running are ignored, so coins are neither armed nor collected in menus.
-        if ((int)mainscript.gamestate == (int)GameState.Running)
+        if (mainscript.gamestate == GameState.Running)
         {
             if (Col.CompareTag("PlayerRange"))
             {

@@ -39,7 +39,7 @@ public class Road_Platform : MonoBehaviour {
 	   Player=GameObject.Find("Player");
 		PlayerBehaviourRef=Player.GetComponent<Player_Behaviour>();
 		
-		Screen.sleepTimeout=(int)SleepTimeout.NeverSleep;
+		Screen.sleepTimeout=SleepTimeout.NeverSleep;
 		
 		// Eleven segments (0..10) are laid up front so the road is already visible ahead.
 		for(int i=0;i<=10;i++)
@@ -118,7 +118,7 @@ public class Road_Platform : MonoBehaviour {
 	{
 		 for(int i=0;i<carPerPlatform;i++)
 		 {
-		 	GameObject PlayerCar=(GameObject) Instantiate(EnemyCars[Random.Range(0,3)],new Vector3(lane[Random.Range(0,3)],0,PlatformNo*PlatformLength),Quaternion.identity);
+		 	Instantiate(EnemyCars[Random.Range(0,3)],new Vector3(lane[Random.Range(0,3)],0,PlatformNo*PlatformLength),Quaternion.identity);
 			
 		 }
 	}
@@ -128,7 +128,7 @@ public class Road_Platform : MonoBehaviour {
 		yield return new WaitForSeconds(Delay);
 		
 		// A random one of the three lanes.
-		GameObject BulletPowerUp=(GameObject)Instantiate(BulletPower,new Vector3(lane[Random.Range(0,3)],0,PlatformNo*PlatformLength),Quaternion.identity);
+		Instantiate(BulletPower,new Vector3(lane[Random.Range(0,3)],0,PlatformNo*PlatformLength),Quaternion.identity);
 		
 		// 40% chance the next bullet pickup waits 180-240 s, otherwise 120-180 s.
 		if(Random.value>0.6f)

@@ -10,6 +10,6 @@ public class countdownTimer : MonoBehaviour {
 	
 	void Update () {
 		// Counts seconds since this object started.
-		Timer+=(1)*Time.deltaTime;
+		Timer+=Time.deltaTime;
 	}
 }
