@@ -176,8 +176,6 @@ public class GlobalHighScoreDataScript : MonoBehaviour {
 				// 20-character name shows as 16 characters.
 				if(names[i].Length>=14){
 					nameLabels[i].text=names[i].Substring(0,14)+"..";
-				}else if(i==currentuserIndex){
-					nameLabels[i].text=names[i];
 				}else{
 					nameLabels[i].text=names[i];	
 				}
@@ -292,8 +290,6 @@ public class GlobalHighScoreDataScript : MonoBehaviour {
 				}
 				if(names[i].Length>=14){
 					nameLabels1[i].text=names[i].Substring(0,14)+"..";
-				}else if(i==currentuserIndex){
-					nameLabels1[i].text=names[i];
 				}else{
 					nameLabels1[i].text=names[i];	
 				}
